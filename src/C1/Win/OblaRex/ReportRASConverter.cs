@@ -12,6 +12,8 @@ namespace C1.Win.OblaRex
     using C1.Win.FlexReport.Barcode;
     using CrystalDecisions.ReportAppServer.DataDefModel;
     using CrystalDecisions.ReportAppServer.ReportDefModel;
+    using Group = C1.Win.FlexReport.Group;
+    using Section = C1.Win.FlexReport.Section;
 
 
     internal class ReportRASConverter

@@ -856,7 +856,7 @@ namespace C1.Win.OblaRex
 
       public static string GetNumericFormatString(ISCRNumericFieldFormat crNumericFormat)
       {
-         if (crNumericFormat.CurrencySymbolFormat != CrCurrencySymbolFormatEnum.crCurrencySymbolNoSymbol)
+         if (crNumericFormat.CurrencySymbolFormat != CrCurrencySymbolTypeEnum.crCurrencySymbolNoSymbol)
          {
             // Currency formats use the .NET "C" specifier with the decimal count, e.g. 2 places
             // gives "C2", so the symbol comes from the current culture rather than from the

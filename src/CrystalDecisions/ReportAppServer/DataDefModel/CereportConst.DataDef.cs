@@ -7,7 +7,6 @@ namespace CrystalDecisions.ReportAppServer.DataDefModel
     /// TypeIdentifier marks this as an embedded interop type, matched to the Crystal library's type
     /// by scope GUID and name, so member names and values must match that library.
     /// </summary>
-    [TypeIdentifierAttribute("9B2F3E7B-8D45-47E8-95D3-3A9C1B22437F", "CrystalDecisions.ReportAppServer.DataDefModel.CeLocale")]
     public enum CeLocale
     {
         /// <summary>
@@ -181,7 +180,7 @@ namespace CrystalDecisions.ReportAppServer.DataDefModel
     /// Each of these enums carries its COM Guid as well as the type identifier used for type
     /// equivalence with the Crystal interop assembly.
     /// </summary>
-    [Guid("AD5C0FA1-A4B7-4207-8B8F-DD5CF091F517"), TypeIdentifierAttribute("9B2F3E7B-8D45-47E8-95D3-3A9C1B22437F", "CrystalDecisions.ReportAppServer.DataDefModel.CrConnectionInfoKindEnum")]
+    [Guid("AD5C0FA1-A4B7-4207-8B8F-DD5CF091F517")]
     public enum CrConnectionInfoKindEnum
     {
         crConnectionInfoKindUnknown = 0,
@@ -197,7 +196,7 @@ namespace CrystalDecisions.ReportAppServer.DataDefModel
         crConnectionInfoKindPQuery = 10,
     }
 
-    [Guid("9CDC8842-E43E-11D3-90CC-00A0C9E71419"), TypeIdentifierAttribute("9B2F3E7B-8D45-47E8-95D3-3A9C1B22437F", "CrystalDecisions.ReportAppServer.DataDefModel.CrFieldDisplayNameTypeEnum")]
+    [Guid("9CDC8842-E43E-11D3-90CC-00A0C9E71419")]
     public enum CrFieldDisplayNameTypeEnum
     {
         crFieldDisplayNameName = 0,
@@ -208,7 +207,7 @@ namespace CrystalDecisions.ReportAppServer.DataDefModel
         crFieldDisplayNameHeadingText = 5,
     }
 
-    [Guid("78F74B34-14AE-11D4-9DFC-00902741EE80"), TypeIdentifierAttribute("9B2F3E7B-8D45-47E8-95D3-3A9C1B22437F", "CrystalDecisions.ReportAppServer.DataDefModel.CrFieldKindEnum")]
+    [Guid("78F74B34-14AE-11D4-9DFC-00902741EE80")]
     public enum CrFieldKindEnum
     {
         crFieldKindUnknownField = 0,

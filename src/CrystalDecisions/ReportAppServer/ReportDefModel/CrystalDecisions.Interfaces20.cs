@@ -15,7 +15,6 @@ namespace CrystalDecisions.ReportAppServer.ReportDefModel
     /// fail.
     /// </summary>
     [Guid("08217917-B110-43B2-90BB-C4FF0C66C245")]
-    [TypeIdentifier]
     [ComImport]
     public interface ISCRObjectFormatConditionFormulas : ISCRConditionFormulas
     {
@@ -48,7 +47,6 @@ namespace CrystalDecisions.ReportAppServer.ReportDefModel
     }
 
     [Guid("27F13729-4915-49F3-87F9-566B626E2386")]
-    [TypeIdentifier]
     [ComImport]
     public interface ISCRFieldFormat
     {
@@ -124,7 +122,6 @@ namespace CrystalDecisions.ReportAppServer.ReportDefModel
     }
 
     [Guid("3F9E54A7-0499-4A67-A8E0-F862F122F2F7")]
-    [TypeIdentifier]
     [ComImport]
     public interface ISCRGroupAreaFormat : ISCRAreaFormat
     {
@@ -142,7 +139,6 @@ namespace CrystalDecisions.ReportAppServer.ReportDefModel
     }
 
     [Guid("E7BE0E9F-6F9F-430D-8153-30E1004B8200")]
-    [TypeIdentifier]
     [ComImport]
     public interface ISCRParagraphElement
     {
@@ -174,7 +170,6 @@ namespace CrystalDecisions.ReportAppServer.ReportDefModel
     }
 
     [Guid("F9BB1774-36C9-41F6-BFBF-E8D71059F2EF")]
-    [TypeIdentifier]
     [ComImport]
     public interface ISCRParagraphFieldElement : ISCRParagraphElement
     {
@@ -208,7 +203,6 @@ namespace CrystalDecisions.ReportAppServer.ReportDefModel
     }
 
     [Guid("B822848C-55F4-47A8-A3F1-929594725CD8")]
-    [TypeIdentifier]
     [ComImport]
     public interface ISCRParagraphTextElement : ISCRParagraphElement
     {
@@ -228,7 +222,6 @@ namespace CrystalDecisions.ReportAppServer.ReportDefModel
     }
 
     [Guid("29F3A027-414A-11D3-9D7E-00902741EE80")]
-    [TypeIdentifier]
     [ComImport]
     public interface ISCRReportDefinition
     {
@@ -309,7 +302,6 @@ namespace CrystalDecisions.ReportAppServer.ReportDefModel
 
     [Guid("0EB4306F-6B82-4EB4-A846-B1A4094362DC")]
     [DefaultMember("Name")]
-    [TypeIdentifier]
     [ComImport]
     public interface ISCRFont
     {
@@ -415,7 +407,6 @@ namespace CrystalDecisions.ReportAppServer.ReportDefModel
     }
 
     [Guid("7352CA24-64D2-437C-90A3-E4EBFE15510C")]
-    [TypeIdentifier]
     [ComImport]
     public interface ISCRFieldObject : ISCRReportObject
     {
@@ -489,7 +480,6 @@ namespace CrystalDecisions.ReportAppServer.ReportDefModel
     }
 
     [Guid("ACF69926-C3C7-4754-AC83-292C83CFA556")]
-    [TypeIdentifier]
     [ComImport]
     public interface ISCRNumericFieldFormat
     {
@@ -547,7 +537,6 @@ namespace CrystalDecisions.ReportAppServer.ReportDefModel
     }
 
     [Guid("0ABE7D2C-0D72-4FF1-ABCF-4D542DC1275B")]
-    [TypeIdentifier]
     [ComImport]
     public interface ISCRParagraph
     {
@@ -567,7 +556,6 @@ namespace CrystalDecisions.ReportAppServer.ReportDefModel
     }
 
     [Guid("0CB153F3-4E9F-4D18-A563-49703E242F95")]
-    [TypeIdentifier]
     [ComImport]
     public interface ISCRPictureObject : ISCRGraphicObject
     {

@@ -544,8 +544,7 @@ namespace C1.Win.OblaRex.Converters
             view3d.RotationY = viewAngleState.RotateY;
             view3d.RotationZ = viewAngleState.RotateZ;
             view3d.XScale = viewAngleState.ScaleX;
-            // YScale is taken from ScaleX, so both axes share the same scale.
-            view3d.YScale = viewAngleState.ScaleX;
+            view3d.YScale = viewAngleState.ScaleY;
             view3d.Perspective = viewAngleState.Perspective;
 
             // Data labels are applied last, after type and subtype have set ChartType and
