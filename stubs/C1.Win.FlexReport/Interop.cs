@@ -62,11 +62,11 @@ namespace C1.Win.C1Document
 {
     public enum DashStyle
     {
-        Solid = 0,
+        None = 0,
+        Empty,
+        Solid,
         Dash,
         Dot,
-        Empty,
-        None,
     }
 
     public enum BordersSplitMode

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using C1.Win.FlexReport;
+using CrystalDecisions.CrystalReports.Engine;
 using Xunit;
 
 namespace C1.Win.OblaRex.Tests
@@ -39,24 +40,40 @@ namespace C1.Win.OblaRex.Tests
             return Import(Write(Area("DetailArea", Section("DetailSection1", objects)), dataDefinition, database)).Reports[0];
         }
 
-        public static string Area(string area, string sections, string format = "")
+        public static string Area(string property, string sections, string format = "")
         {
-            return "<ReportDefinition." + area + "><Area>" + format + "<Area.Sections>" + sections + "</Area.Sections></Area></ReportDefinition." + area + ">";
+            return Areas(property, "<Area>" + format + "<Area.Sections>" + sections + "</Area.Sections></Area>");
         }
 
-        public static string Section(string name, string objects = "", string attributes = "")
+        /// <summary>Areas of a list, such as GroupHeaderAreas, each given whole.</summary>
+        public static string Areas(string property, params string[] areas)
         {
-            return "<Section Name='" + name + "' Height='600' " + attributes + "><Section.ReportObjects>" + objects + "</Section.ReportObjects></Section>";
+            return "<ReportDefinition." + property + ">" + string.Concat(areas) + "</ReportDefinition." + property + ">";
         }
 
-        /// <summary>A table whose connection names the server and database, with database fields of the given names.</summary>
+        public static string Section(string name, string objects = "", string attributes = "Height='600'")
+        {
+            // Mono's XAML reader sets an empty property element to null, so an empty list is left out.
+            return "<Section Name='" + name + "' " + attributes + ">" + (objects == "" ? "" : "<Section.ReportObjects>" + objects + "</Section.ReportObjects>") + "</Section>";
+        }
+
+        /// <summary>A table whose connection names the server and database (none when empty), with database fields of the given names.</summary>
         public static string Table(string name, string server, string database, params string[] fields)
         {
             return "<Table Name='" + name + "' Alias='" + name + "'><Table.ConnectionInfo><ConnectionInfo><ConnectionInfo.Attributes><PropertyBag>" +
-                "<x:String x:Key='Server Name'>" + server + "</x:String><x:String x:Key='Database Name'>" + database + "</x:String>" +
+                (server == "" ? "" : "<x:String x:Key='Server Name'>" + server + "</x:String>") +
+                (database == "" ? "" : "<x:String x:Key='Database Name'>" + database + "</x:String>") +
                 "</PropertyBag></ConnectionInfo.Attributes></ConnectionInfo></Table.ConnectionInfo><Table.DataFields>" +
                 string.Concat(fields.Select(field => "<DBField Name='" + field + "' TableAlias='" + name + "' UseCount='1' />")) +
                 "</Table.DataFields></Table>";
+        }
+
+        /// <summary>An import context on a report file with those parts, as the filter makes one.</summary>
+        public static MainReportImportContext Context(string dataDefinition = "", string database = "", string reportDefinition = "")
+        {
+            var document = new ReportDocument();
+            document.Load(Write(reportDefinition, dataDefinition, database));
+            return new MainReportImportContext(new CrystalFilter(), "Test", 0, document);
         }
 
         public static FieldBase Field(this C1FlexReport report, string name)

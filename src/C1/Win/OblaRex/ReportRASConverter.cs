@@ -593,10 +593,10 @@ namespace C1.Win.OblaRex
             Dictionary<string, List<string>> tableLinks = new Dictionary<string, List<string>>();
 
             ConnectionInfo firstConnectionInfo = crDatabase.Tables[0].ConnectionInfo;
-            // The loop starts at 1 because every other table is compared with table 0's
-            // connection. It also fills isTableNameSelectUsed and the alias-to-name map that
-            // GetOrderByFieldName uses later.
-            for (int i = 1; i < crDatabase.Tables.Count; i++)
+            // Every table is compared with table 0's connection, table 0 with itself. The loop also
+            // fills isTableNameSelectUsed and the alias-to-name map that GetOrderByFieldName uses
+            // later.
+            for (int i = 0; i < crDatabase.Tables.Count; i++)
             {
                 ISCRTable crTable = crDatabase.Tables[i];
                 ConnectionInfo connectionInfo = crTable.ConnectionInfo;
@@ -720,10 +720,13 @@ namespace C1.Win.OblaRex
                 else if (leftTableBuiler == null && rightTableBuilder != null)
                 {
                     // Add the left table to the existing linked table list which containes the right table.
-                    if (!GenerateLinkTable(new StringBuilder($"[{EscapeIdentifier(srcTableName)}]"), rightTableBuilder, table, crDatabase))
+                    // The join is built in a new builder, then becomes the text of the list's shared builder.
+                    StringBuilder joinBuilder = new StringBuilder($"[{EscapeIdentifier(srcTableName)}]");
+                    if (!GenerateLinkTable(joinBuilder, rightTableBuilder, table, crDatabase))
                     {
                         return;
                     }
+                    rightTableBuilder.Clear().Append(joinBuilder);
                     linkedTableLists[rightTableGroupIndex].Add(srcTableName, rightTableBuilder);
                 }
                 else if (leftTableBuiler == null)
@@ -746,6 +749,12 @@ namespace C1.Win.OblaRex
                     if (!GenerateLinkTable(leftTableBuiler, rightTableBuilder, table, crDatabase))
                     {
                         return;
+                    }
+
+                    // The right list's tables join the left list, under the left list's builder.
+                    foreach (string tableName in linkedTableLists[rightTableGroupIndex].Keys)
+                    {
+                        linkedTableLists[leftTableGroupIndex][tableName] = leftTableBuiler;
                     }
 
                     // Removing by index relies on rightTableGroupIndex still being the position

@@ -30,7 +30,7 @@ namespace C1.Win.OblaRex.Converters
         /// </summary>
         private static bool ContainsSingleParameterOnly(string formula)
         {
-            return formula.StartsWith("{?") && formula.EndsWith("}");
+            return formula.StartsWith("{?") && formula.IndexOf('}') == formula.Length - 1;
         }
 
         /// <summary>
