@@ -214,20 +214,25 @@ namespace C1.Win.FlexReport.Chart
         public bool Visible { get; set; }
     }
 
-    public class Chart2DAxis
+    /// <summary>What 2D and 3D axes share: title, range and annotation format.</summary>
+    public abstract class ChartAxis
     {
         public string Title { get; set; }
-        public FontHolder Font { get; set; } = new FontHolder();
-        public Color ForeColor { get; set; } = Color.Black;
-        public bool NoAnnoOverlap { get; set; }
-        public ChartGrid GridMajor { get; set; } = new ChartGrid();
-        public ChartGrid GridMinor { get; set; } = new ChartGrid();
         public double Max { get; set; }
         public double Min { get; set; }
         public bool AutoMax { get; set; } = true;
         public bool AutoMin { get; set; } = true;
         public ChartFormat AnnoFormat { get; set; }
         public string AnnoFormatString { get; set; }
+    }
+
+    public class Chart2DAxis : ChartAxis
+    {
+        public FontHolder Font { get; set; } = new FontHolder();
+        public Color ForeColor { get; set; } = Color.Black;
+        public bool NoAnnoOverlap { get; set; }
+        public ChartGrid GridMajor { get; set; } = new ChartGrid();
+        public ChartGrid GridMinor { get; set; } = new ChartGrid();
         public ChartRotation Rotation { get; set; }
     }
 
@@ -238,16 +243,9 @@ namespace C1.Win.FlexReport.Chart
         public bool IsOnYZPlane { get; set; }
     }
 
-    public class Chart3DAxis
+    public class Chart3DAxis : ChartAxis
     {
-        public string Title { get; set; }
         public Chart3DGrid MajorGrid { get; set; } = new Chart3DGrid();
-        public double Max { get; set; }
-        public double Min { get; set; }
-        public bool AutoMax { get; set; } = true;
-        public bool AutoMin { get; set; } = true;
-        public ChartFormat AnnoFormat { get; set; }
-        public string AnnoFormatString { get; set; }
     }
 
     public class ChartView3D

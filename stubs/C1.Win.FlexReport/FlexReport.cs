@@ -165,27 +165,27 @@ namespace C1.Win.FlexReport
         public Hyperlink Hyperlink { get; set; } = new Hyperlink();
     }
 
-    /// <summary>The legacy field, with hide-duplicates, running sums and calculated text.</summary>
-    public class Field : FieldBase
+    /// <summary>What fields that show text share.</summary>
+    public abstract class TextFieldBase : FieldBase
     {
         public string Text { get; set; }
-        public bool Calculated { get; set; }
         public string Format { get; set; }
         public FieldAlignEnum Align { get; set; }
         public FontHolder Font { get; set; } = new FontHolder();
         public Color ForeColor { get; set; } = Color.Black;
+    }
+
+    /// <summary>The legacy field, with hide-duplicates, running sums and calculated text.</summary>
+    public class Field : TextFieldBase
+    {
+        public bool Calculated { get; set; }
         public bool HideDuplicates { get; set; }
         public RunningSumEnum RunningSum { get; set; }
     }
 
     /// <summary>A text field; text that starts with "=" is an expression.</summary>
-    public class TextField : FieldBase
+    public class TextField : TextFieldBase
     {
-        public string Text { get; set; }
-        public string Format { get; set; }
-        public FieldAlignEnum Align { get; set; }
-        public FontHolder Font { get; set; } = new FontHolder();
-        public Color ForeColor { get; set; } = Color.Black;
     }
 
     public abstract class ParagraphItem

@@ -25,28 +25,33 @@ namespace CrystalDecisions.ReportAppServer.Controllers
         public ReportDefController ReportDefController { get { return new ReportDefController(this); } }
     }
 
-    public class DatabaseController
+    /// <summary>A controller of one client document.</summary>
+    public abstract class DocumentController
     {
-        private readonly ClientDocument _document;
-
-        public DatabaseController(ClientDocument document)
+        protected DocumentController(ClientDocument document)
         {
-            _document = document;
+            Document = document;
         }
 
-        public Database Database { get { return _document.Database; } }
+        protected ClientDocument Document { get; private set; }
     }
 
-    public class DataDefController
+    public class DatabaseController : DocumentController
     {
-        private readonly ClientDocument _document;
-
-        public DataDefController(ClientDocument document)
+        public DatabaseController(ClientDocument document) : base(document)
         {
-            _document = document;
         }
 
-        public DataDefinition DataDefinition { get { return _document.DataDefinition; } }
+        public Database Database { get { return Document.Database; } }
+    }
+
+    public class DataDefController : DocumentController
+    {
+        public DataDefController(ClientDocument document) : base(document)
+        {
+        }
+
+        public DataDefinition DataDefinition { get { return Document.DataDefinition; } }
 
         /// <summary>
         /// The field of the document whose formula form is the formula: database fields of every
@@ -55,24 +60,21 @@ namespace CrystalDecisions.ReportAppServer.Controllers
         /// </summary>
         public ISCRField FindFieldByFormulaForm(string formula)
         {
-            var dataDef = _document.DataDefinition;
-            return _document.Database.Tables.SelectMany(table => table.DataFields)
+            var dataDef = Document.DataDefinition;
+            return Document.Database.Tables.SelectMany(table => table.DataFields)
                 .Concat(dataDef.FormulaFields).Concat(dataDef.ParameterFields).Concat(dataDef.RunningTotalFields)
                 .Concat(dataDef.SummaryFields).Concat(dataDef.GroupNameFields).Concat(dataDef.SpecialFields)
                 .FirstOrDefault(field => field.FormulaForm == formula);
         }
     }
 
-    public class ReportDefController
+    public class ReportDefController : DocumentController
     {
-        private readonly ClientDocument _document;
-
-        public ReportDefController(ClientDocument document)
+        public ReportDefController(ClientDocument document) : base(document)
         {
-            _document = document;
         }
 
-        public ReportDefinition ReportDefinition { get { return _document.ReportDefinition; } }
+        public ReportDefinition ReportDefinition { get { return Document.ReportDefinition; } }
     }
 
     public class PrintOutputController

@@ -216,7 +216,7 @@ namespace CrystalDecisions.ReportAppServer.DataDefModel
 
         /// <summary>
         /// The item as formula text: a formula item is its own text, the others read as the field,
-        /// the operation and the values, e.g. {Customer.Country} = "USA".
+        /// the operation and the values, e.g. {Customer.Country} = USA.
         /// </summary>
         public string ComputeText()
         {
@@ -227,12 +227,6 @@ namespace CrystalDecisions.ReportAppServer.DataDefModel
                     return string.Join(" ", values);
                 case CrSelectionOperationEnum.crSelectionOperationEqual:
                     return RangeField.FormulaForm + " = " + string.Join(", ", values);
-                case CrSelectionOperationEnum.crSelectionOperationNotEqual:
-                    return RangeField.FormulaForm + " <> " + string.Join(", ", values);
-                case CrSelectionOperationEnum.crSelectionOperationOneOf:
-                    return RangeField.FormulaForm + " in [" + string.Join(", ", values) + "]";
-                case CrSelectionOperationEnum.crSelectionOperationInRange:
-                    return RangeField.FormulaForm + " in " + string.Join(" to ", values);
                 default:
                     return RangeField.FormulaForm + " " + Operation.ToString().Substring("crSelectionOperation".Length) + " " + string.Join(", ", values);
             }
