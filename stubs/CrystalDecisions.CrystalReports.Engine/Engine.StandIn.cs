@@ -100,7 +100,7 @@ namespace CrystalDecisions.CrystalReports.Engine
         {
             if (!ReportClientDocument.Subreports.Any(subreport => subreport.Name == subreportName))
             {
-                throw new ArgumentException("The report has no subreport named " + subreportName + ".", nameof(subreportName));
+                throw new ArgumentException("The report has no subreport named " + subreportName + ".");
             }
             return new ReportDocument();
         }

@@ -125,7 +125,7 @@ namespace CrystalDecisions.ReportAppServer.Controllers
             var subreport = _subreports.FirstOrDefault(candidate => candidate.Name == name);
             if (subreport == null)
             {
-                throw new ArgumentException("The report has no subreport named " + name + ".", nameof(name));
+                throw new ArgumentException("The report has no subreport named " + name + ".");
             }
             return subreport;
         }

@@ -5,7 +5,6 @@
 // (bar 0, line 10, area 20, pie 30, doughnut 40, 3D riser 50, 3D surface 60, XY scatter 70,
 // radar 80, bubble 90, stock 100, numeric 110), and the number formats agree with
 // CrNumberFormatEnumInternal.
-using CrystalDecisions.ReportAppServer.DataDefModel;
 
 namespace CrystalDecisions.ReportAppServer.ReportDefModel
 {

@@ -75,14 +75,14 @@ namespace C1.Win.OblaRex
 
             try
             {
-                if (!Utils.IsRASInstalledAndSupported)
+                string notInstalled = CheckRASInstalled();
+                if (notInstalled != null)
                 {
-                    Messages.Add(ImportMessageType.Error, string.Format(
-                        "Crystal Reports RAS {0} or later is not installed.", Utils.MinSupportedRASVersion));
+                    Messages.Add(ImportMessageType.Error, notInstalled);
                     return ImportErrorCode.CrystalNotInstalled;
                 }
             }
-            catch (IOException ex)
+            catch (Exception ex) when (ex is IOException || ex is TypeLoadException || ex is TypeInitializationException)
             {
                 Messages.Add(ImportMessageType.Error, "Crystal Reports RAS could not be loaded: " + ex.Message);
                 return ImportErrorCode.CrystalNotInstalled;
@@ -92,7 +92,17 @@ namespace C1.Win.OblaRex
         }
 
         /// <summary>
-        /// Kept apart from Import so that the RAS types are only loaded once Import has found them
+        /// Null when the RAS runtime is installed and supported, else why not. Utils itself needs
+        /// the RAS types, so it is only touched here, where a failure to load them is caught.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static string CheckRASInstalled()
+        {
+            return Utils.IsRASInstalledAndSupported ? null : string.Format("Crystal Reports RAS {0} or later is not installed.", Utils.MinSupportedRASVersion);
+        }
+
+        /// <summary>
+        /// Kept apart from Import so that the RAS types are only loaded once they are found
         /// installed.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
