@@ -3,8 +3,6 @@
 // client document, its legacy print options and its subreports. A .rpt file can't be read here,
 // so Load reads the stand-in's own format: XAML of the RAS stand-in classes, root
 // ReportClientDocument, with the subreports inside it.
-using System;
-using System.Linq;
 using System.Xaml;
 using CrystalDecisions.ReportAppServer.ClientDoc;
 using CrystalDecisions.ReportAppServer.Controllers;
@@ -98,10 +96,7 @@ namespace CrystalDecisions.CrystalReports.Engine
         /// <summary>The document of the subreport of that name; throws when the report holds none.</summary>
         public ReportDocument OpenSubreport(string subreportName)
         {
-            if (!ReportClientDocument.Subreports.Any(subreport => subreport.Name == subreportName))
-            {
-                throw new ArgumentException("The report has no subreport named " + subreportName + ".");
-            }
+            ReportClientDocument.SubreportController.GetSubreport(subreportName);
             return new ReportDocument();
         }
 
