@@ -117,7 +117,7 @@ namespace C1.Win.FlexReport
 
     public class Hyperlink
     {
-        public ReportLinkTarget LinkTarget { get; set; }
+        public ReportLinkTarget LinkTarget { get; set; } = new ReportLinkTargetUrl(string.Empty);
     }
 
     /// <summary>A picture: an image, kept as PNG bytes in base64, or an expression that gives one.</summary>

@@ -36,6 +36,7 @@ namespace C1.Win.OblaRex.Tests
             Assert.Equal("Avg([Amount])", context.GetExpression("Average ({Orders.Amount})"));
             Assert.Equal("[Region]", context.GetExpression("GroupName ({Customer.Region}, \"monthly\")"));
             Assert.Equal("[Region] = 'West' and [Limit] < [Amount]", context.GetExpression("{Customer.Region} = 'West' and {?Limit} < {Orders.Amount}"));
+            Assert.Equal("[Name] & ', ' & [Region]", context.GetExpression("{Customer.Name} & ', ' & {Customer.Region}"));
         }
 
         [Fact]

@@ -198,6 +198,8 @@ namespace C1.Win.OblaRex.Tests
             var report = ImportDetail(
                 FieldObject("Site", "{}{Orders.Customer}", "", "<FieldObject.Format><ObjectFormat HyperlinkText='https://example.com/'><ObjectFormat.ConditionFormulas>" +
                     "<ObjectFormatConditionFormulas>" + formulas + "</ObjectFormatConditionFormulas></ObjectFormat.ConditionFormulas></ObjectFormat></FieldObject.Format>") +
+                FieldObject("Linked", "{}{Orders.Customer}", "", "<FieldObject.Format><ObjectFormat><ObjectFormat.ConditionFormulas><ObjectFormatConditionFormulas>" +
+                    "<ConditionFormula FormulaType='crObjectFormatConditionFormulaTypeHyperlink' Text='{}{?SiteLink}' /></ObjectFormatConditionFormulas></ObjectFormat.ConditionFormulas></ObjectFormat></FieldObject.Format>") +
                 FieldObject("Plain", "{}{Orders.Customer}"));
 
             Assert.Equal(
@@ -208,7 +210,10 @@ namespace C1.Win.OblaRex.Tests
                 report.Sections.Detail.OnFormat);
             var url = ((ReportLinkTargetUrl)report.Field("Site").Hyperlink.LinkTarget).Url;
             Assert.Equal(new[] { "https://example.com/", "[Link]" }, new[] { url.Value, url.Expression });
-            Assert.Null(report.Field("Plain").Hyperlink.LinkTarget);
+            url = ((ReportLinkTargetUrl)report.Field("Linked").Hyperlink.LinkTarget).Url;
+            Assert.Equal(new[] { "", "[SiteLink]" }, new[] { url.Value, url.Expression });
+            url = ((ReportLinkTargetUrl)report.Field("Plain").Hyperlink.LinkTarget).Url;
+            Assert.Equal(new[] { "", null }, new[] { url.Value, url.Expression });
         }
     }
 }

@@ -82,7 +82,12 @@ namespace C1.Win.OblaRex
                 return "";
             }
 
-            formula = Utils.GetFieldFormula(formula);
+            // Only a single reference in braces loses what follows a comma in them, as in {Customer.Name,Trim}.
+            bool singleReference = formula.StartsWith("{") && formula.IndexOf('}') == formula.Length - 1;
+            if (singleReference)
+            {
+                formula = Utils.GetFieldFormula(formula);
+            }
 
             string expression;
             if (Utils.TryConvertSpecialVar(formula, out expression))
@@ -90,7 +95,7 @@ namespace C1.Win.OblaRex
                 return expression;
             }
 
-            if (formula.StartsWith("{") && formula.IndexOf('}') == formula.Length - 1)
+            if (singleReference)
             {
                 return GetFieldExpression(formula);
             }
