@@ -36,7 +36,7 @@ namespace C1.Win.OblaRex.Tests
         public void TheCommonConverterWritesEachOperationWithQuotedStringsAndDelimitedDates()
         {
             var and = new OperatorFilterItem { Operator = "and" };
-            Assert.Equal("[Country] = 'USA' and[Amount] in [1, 2]", Common(
+            Assert.Equal("[Country] = 'USA'  and [Amount] in [1, 2]", Common(
                 Item(Country, CrSelectionOperationEnum.crSelectionOperationEqual, false, "USA"), and, Item(Amount, CrSelectionOperationEnum.crSelectionOperationOneOf, false, 1, 2)));
             Assert.Equal("[Shipped] >= #1/31/2020# AND [Shipped] <= #2/29/2020#", Common(Item(Shipped, CrSelectionOperationEnum.crSelectionOperationInRange, true, "1/31/2020", "2/29/2020")));
             Assert.Equal("[Amount] < 1 OR [Amount] > 9", Common(Item(Amount, CrSelectionOperationEnum.crSelectionOperationNotInRange, false, 1, 9)));
@@ -62,6 +62,11 @@ namespace C1.Win.OblaRex.Tests
                 converter.GetFilterExpression(Filter(Item(Country, CrSelectionOperationEnum.crSelectionOperationEqual, false, "{?Pm-Country}"), new OperatorFilterItem { Operator = "or" },
                     Item(Shipped, CrSelectionOperationEnum.crSelectionOperationNotEqual, false, "{?Pm-Shipped}"))));
             Assert.Equal("\"\" & \"[Amount] \" in [1, 2]", converter.GetFilterExpression(Filter(Item(Amount, CrSelectionOperationEnum.crSelectionOperationOneOf, false, 1, 2))));
+            Assert.Equal("\"\" & \"[Amount] < \" & [Pm-Amount]", converter.GetFilterExpression(Filter(Item(Amount, CrSelectionOperationEnum.crSelectionOperationLessThan, false, "{?Pm-Amount}"))));
+            Assert.Equal("\"\" & \"[Shipped] >= \" & \"#\" & [Pm-From] & \"#\" & \" AND [Shipped] <= \" & \"#\" & [Pm-To] & \"#\"",
+                converter.GetFilterExpression(Filter(Item(Shipped, CrSelectionOperationEnum.crSelectionOperationInRange, true, "{?Pm-From}", "{?Pm-To}"))));
+            Assert.Equal("\"\" & \"NOT ([Country] LIKE \" & \"'\" & [Pm-Country] & \"'\" & \")\"",
+                converter.GetFilterExpression(Filter(Item(Country, CrSelectionOperationEnum.crSelectionOperationNotLike, false, "{?Pm-Country}"))));
         }
     }
 }

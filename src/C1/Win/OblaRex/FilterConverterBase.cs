@@ -191,28 +191,26 @@ namespace C1.Win.OblaRex
             switch (filterItem.Operation)
             {
                 case CrSelectionOperationEnum.crSelectionOperationEqual:
-                    // Only Equal and NotEqual put their own '&' before {1}. The other templates
-                    // place {1} right after the closing quote with no '&' between.
                     return "\"{0} = \" & {1} ";
                 case CrSelectionOperationEnum.crSelectionOperationNotEqual:
                     return "\"{0} <> \" & {1}";
                 case CrSelectionOperationEnum.crSelectionOperationLessThan:
-                    return inclusive ? "\"{0} <= \"{1}" : "\"{0} < \"{1}";
+                    return inclusive ? "\"{0} <= \" & {1}" : "\"{0} < \" & {1}";
 
                 case CrSelectionOperationEnum.crSelectionOperationGreaterThan:
-                    return inclusive ? "\"{0} >= \"{1}" : "\"{0} > \"{1}";
+                    return inclusive ? "\"{0} >= \" & {1}" : "\"{0} > \" & {1}";
 
                 case CrSelectionOperationEnum.crSelectionOperationNotGreaterThan:
-                    return "\"{0} <= \"{1}";
+                    return "\"{0} <= \" & {1}";
 
                 case CrSelectionOperationEnum.crSelectionOperationNotLessThan:
-                    return "\"{0} >= \"{1}";
+                    return "\"{0} >= \" & {1}";
 
                 case CrSelectionOperationEnum.crSelectionOperationInRange:
-                    return inclusive ? "\"{0} >= \"{1} AND \"{0} <= \"{2}" : "\"{0} > \"{1} AND \"{0} < \"{2}";
+                    return inclusive ? "\"{0} >= \" & {1} & \" AND {0} <= \" & {2}" : "\"{0} > \" & {1} & \" AND {0} < \" & {2}";
 
                 case CrSelectionOperationEnum.crSelectionOperationNotInRange:
-                    return inclusive ? "\"{0}<= \"{1} OR \"{0} >= \"{2}" : "\"{0} < \"{1} OR \"{0} > \"{2}";
+                    return inclusive ? "\"{0}<= \" & {1} & \" OR {0} >= \" & {2}" : "\"{0} < \" & {1} & \" OR {0} > \" & {2}";
 
                 case CrSelectionOperationEnum.crSelectionOperationOneOf:
                     return "\"{0} \" in [{1}]";
@@ -221,22 +219,22 @@ namespace C1.Win.OblaRex
                     return "NOT (\"{0} \" in [{1}])";
 
                 case CrSelectionOperationEnum.crSelectionOperationInPeriod:
-                    return inclusive ? "\"{0} >= \"{1} AND \"{0} <= \"{2}" : "\"{0} > \"{1} AND \"{0} < \"{2}";
+                    return inclusive ? "\"{0} >= \" & {1} & \" AND {0} <= \" & {2}" : "\"{0} > \" & {1} & \" AND {0} < \" & {2}";
 
                 case CrSelectionOperationEnum.crSelectionOperationNotInPeriod:
-                    return inclusive ? "\"{0} <= \"{1} OR \"{0} >= \"{2}" : "\"{0} < \"{1} OR \"{0} > \"{2}";
+                    return inclusive ? "\"{0} <= \" & {1} & \" OR {0} >= \" & {2}" : "\"{0} < \" & {1} & \" OR {0} > \" & {2}";
 
                 case CrSelectionOperationEnum.crSelectionOperationIsTrue:
-                    return "\"{0} = \" TRUE";
+                    return "\"{0} = TRUE\"";
 
                 case CrSelectionOperationEnum.crSelectionOperationIsFalse:
-                    return "\"{0} = \" FALSE";
+                    return "\"{0} = FALSE\"";
 
                 case CrSelectionOperationEnum.crSelectionOperationLike:
-                    return "\"{0} \" LIKE {1}";
+                    return "\"{0} LIKE \" & {1}";
 
                 case CrSelectionOperationEnum.crSelectionOperationNotLike:
-                    return "NOT (\"{0} \" LIKE {1})";
+                    return "\"NOT ({0} LIKE \" & {1} & \")\"";
 
                 case CrSelectionOperationEnum.crSelectionOperationLikeOneOf:
                     return "\"{0} \" LIKE [{1}]";
@@ -245,10 +243,10 @@ namespace C1.Win.OblaRex
                     return "NOT (\"{0} \" LIKE [{1}])";
 
                 case CrSelectionOperationEnum.crSelectionOperationStartWith:
-                    return "\"{0} \" STARTSWITH {1}";
+                    return "\"{0} STARTSWITH \" & {1}";
 
                 case CrSelectionOperationEnum.crSelectionOperationNotStartWith:
-                    return "NOT (\"{0} \" STARTSWITH {1})";
+                    return "\"NOT ({0} STARTSWITH \" & {1} & \")\"";
 
                 case CrSelectionOperationEnum.crSelectionOperationStartWithOneOf:
                     return "\"{0} \" STARTSWITH [{1}]";
@@ -257,10 +255,10 @@ namespace C1.Win.OblaRex
                     return "NOT(\"{0} \" STARTSWITH [{1}])";
 
                 case CrSelectionOperationEnum.crSelectionOperationIsNull:
-                    return "\"{0} \" is Nothing";
+                    return "\"{0} is Nothing\"";
 
                 case CrSelectionOperationEnum.crSelectionOperationIsNotNull:
-                    return "NOT (\"{0} \" is Nothing)";
+                    return "\"NOT ({0} is Nothing)\"";
 
 
                 default:
@@ -304,7 +302,7 @@ namespace C1.Win.OblaRex
 
         protected override void GetOperatorFilterExpression(StringBuilder expressionBuilder, ISCROperatorFilterItem operatorFitlerItem)
         {
-            expressionBuilder.Append(operatorFitlerItem.Operator);
+            expressionBuilder.Append(' ').Append(operatorFitlerItem.Operator).Append(' ');
         }
 
         protected override void AppendFilterExpression(StringBuilder expressionBuilder, string filterExpression)
