@@ -206,7 +206,7 @@ namespace C1.Win.OblaRex.Tests
                 "Site.Visible=Not [Hide]\r\n" +
                 "Site.AutoHeight=Iif([Grow]," + (int)AutoSizeBehavior.CanGrow + "," + (int)AutoSizeBehavior.None + ")\r\n" +
                 "Site.BordersSplitVertMode=Iif([Close]," + (int)BordersSplitMode.Clone + "," + (int)BordersSplitMode.Hidden + ")\r\n" +
-                "Site.SplitHorzBehavior=Iif([Keep]," + (int)SplitBehavior.SplitIfLarge + "," + (int)SplitBehavior.SplitIfNeeded + ")\r\n",
+                "Site.SplitVertBehavior=Iif([Keep]," + (int)SplitBehavior.SplitIfLarge + "," + (int)SplitBehavior.SplitIfNeeded + ")\r\n",
                 report.Sections.Detail.OnFormat);
             var url = ((ReportLinkTargetUrl)report.Field("Site").Hyperlink.LinkTarget).Url;
             Assert.Equal(new[] { "https://example.com/", "[Link]" }, new[] { url.Value, url.Expression });

@@ -81,9 +81,7 @@ namespace C1.Win.OblaRex.Converters
             if (enableKeepTogether != null && enableKeepTogether.Text != null && ReportObjectConverter.ContainsSingleParameterOnly(enableKeepTogether.Text))
             {
                 onFormatScript.Append(flexField.Name);
-                // The keep-together condition drives SplitHorzBehavior here, while
-                // ImportReportObject maps the static flag onto SplitVertBehavior.
-                onFormatScript.Append(string.Format(".SplitHorzBehavior=Iif([{0}],{1},{2})", enableKeepTogether.Text.Substring(2, enableKeepTogether.Text.Length - 3), (int)SplitBehavior.SplitIfLarge, (int)SplitBehavior.SplitIfNeeded));
+                onFormatScript.Append(string.Format(".SplitVertBehavior=Iif([{0}],{1},{2})", enableKeepTogether.Text.Substring(2, enableKeepTogether.Text.Length - 3), (int)SplitBehavior.SplitIfLarge, (int)SplitBehavior.SplitIfNeeded));
                 onFormatScript.Append("\r\n");
             }
 
