@@ -38,6 +38,37 @@ namespace C1.Win.OblaRex.Tests
         }
 
         [Fact]
+        public void ARASAssemblyThatCannotBeLoadedGivesCrystalNotInstalled()
+        {
+            // A domain whose folder holds every assembly but ClientDoc, which no name then loads.
+            string folder = Path.Combine(Path.GetTempPath(), "oblarex-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            foreach (string file in Directory.GetFiles(Path.GetDirectoryName(typeof(CrystalFilter).Assembly.Location), "*.dll").Where(file => !file.EndsWith("ClientDoc.dll")))
+            {
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            }
+            AppDomain domain = AppDomain.CreateDomain("WithoutClientDoc", null, new AppDomainSetup { ApplicationBase = folder });
+            try
+            {
+                domain.SetData("report", Write());
+                domain.DoCallBack(ImportAndCheckRAS);
+                Assert.Equal(ImportErrorCode.CrystalNotInstalled, domain.GetData("result"));
+                Assert.Equal(false, domain.GetData("installed"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void ImportAndCheckRAS()
+        {
+            AppDomain domain = AppDomain.CurrentDomain;
+            domain.SetData("result", new CrystalFilter().Import((string)domain.GetData("report")));
+            domain.SetData("installed", Utils.IsRASInstalledAndSupported);
+        }
+
+        [Fact]
         public void PageSetupComesFromThePrintOptions()
         {
             var report = Import(Write(document:

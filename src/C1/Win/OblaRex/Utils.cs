@@ -113,13 +113,12 @@ namespace C1.Win.OblaRex
                ReportDefModelAssembly = Assembly.Load(RASReportDefModelPartialName);
             }
          }
-         catch (BadImageFormatException)
+         catch (Exception ex) when (ex is BadImageFormatException || ex is System.IO.IOException)
          {
-            // Assembly.Load error. Hard to tell anything.
+            // Assembly.Load error, or an assembly not found by either name. Hard to tell anything.
          }
 
-         // All four assemblies must load; a BadImageFormatException leaves the rest null, and an
-         // IOException on the fallback path is not caught here and reaches the caller.
+         // All four assemblies must load; an assembly that fails to load leaves the rest null.
          bool _isRasAssemblyLoaded = (ClientDocAssembly != null) && (ControllersAssembly != null)
             && (DataDefModelAssembly != null) && (ReportDefModelAssembly != null);
          RASVersion = ClientDocAssembly != null ? ClientDocAssembly.GetName().Version : null;
