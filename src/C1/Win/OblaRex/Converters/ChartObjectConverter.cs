@@ -1229,6 +1229,8 @@ namespace C1.Win.OblaRex.Converters
             textBox.SelectionFont = font;
             textBox.AppendText(text);
             title.Rtf = textBox.Rtf;
+            textBox.Dispose();
+            font.Dispose();
         }
 
         /// <summary>

@@ -108,11 +108,16 @@ namespace C1.Win.OblaRex.Converters
 
             ReportRASConverter rasConverter = new ReportRASConverter(subContext);
             flexSubReport = new C1.Win.FlexReport.C1FlexReport();
-            rasConverter.Import(flexSubReport);
-
-            // Closed only after Import, because the subreport context built above carries this job
-            // id.
-            PrintEngine.ClosePrintJob(subReportPrintJob);
+            try
+            {
+                rasConverter.Import(flexSubReport);
+            }
+            finally
+            {
+                // Closed only after Import, because the subreport context built above carries this
+                // job id.
+                PrintEngine.ClosePrintJob(subReportPrintJob);
+            }
             return true; // embedded subreport
         }
 
