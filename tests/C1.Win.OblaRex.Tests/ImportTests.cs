@@ -58,6 +58,7 @@ namespace C1.Win.OblaRex.Tests
             finally
             {
                 AppDomain.Unload(domain);
+                Directory.Delete(folder, true);
             }
         }
 
