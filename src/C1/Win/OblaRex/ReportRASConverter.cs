@@ -96,8 +96,8 @@ namespace C1.Win.OblaRex
                 ISCRArea crGroupFooterArea = crReportDef.get_GroupFooterArea(i);
                 ImportArea(crGroupFooterArea, flexGroup.SectionFooter);
 
-                var frGroupFormat = crGroupHeaderArea.Format as ISCRGroupAreaFormat;
-                if (frGroupFormat != null && frGroupFormat.EnableKeepGroupTogether)
+                var crGroupAreaFormat = crGroupHeaderArea.Format as ISCRGroupAreaFormat;
+                if (crGroupAreaFormat != null && crGroupAreaFormat.EnableKeepGroupTogether)
                 {
                     flexGroup.KeepTogether = KeepTogetherEnum.KeepWholeGroup;
                 }
@@ -166,9 +166,9 @@ namespace C1.Win.OblaRex
         {
             ISCRDataDefinition crDataDef = _context.CrDataDef;
 
-            foreach (ISCRGroup crgroup in crDataDef.Groups)
+            foreach (ISCRGroup crGroup in crDataDef.Groups)
             {
-                ISCRField conditionField = crgroup.ConditionField;
+                ISCRField conditionField = crGroup.ConditionField;
 
                 string groupName = _context.GetExpression(conditionField.FormulaForm);
 
@@ -181,9 +181,9 @@ namespace C1.Win.OblaRex
 
                 // The group name is the condition field name plus " Group"; the grouping
                 // expression comes from the field's formula form.
-                Group flexGroup = flexReport.Groups.Add(crgroup.ConditionField.Name + " Group", groupName, sortType);
+                Group flexGroup = flexReport.Groups.Add(crGroup.ConditionField.Name + " Group", groupName, sortType);
 
-                var specifiedOptions = crgroup.Options as ISCRSpecifiedGroupOptions;
+                var specifiedOptions = crGroup.Options as ISCRSpecifiedGroupOptions;
                 if (specifiedOptions != null)
                 {
                     ImportSpecifiedGroupOptions(flexReport, flexGroup, specifiedOptions, conditionField);
@@ -373,7 +373,7 @@ namespace C1.Win.OblaRex
             
             foreach (ISCRBoxObject csObject in _context.CrossSectionObjects)
             {
-                if (CheckCrossSectionOjbectCanBeConverted(csObject, subSections))
+                if (CheckCrossSectionObjectCanBeConverted(csObject, subSections))
                 {
                     // The start subsection and the end subsection of the cross section object are not in the same section.
                     // Need to create a number of box objects to make up the cross section object.
@@ -386,7 +386,7 @@ namespace C1.Win.OblaRex
         /// Returns true when both ends of the box lie in the same section, or when the start lies
         /// in a group header 1 to 4 and the end lies in the section type that directly follows it.
         /// </summary>
-        private static bool CheckCrossSectionOjbectCanBeConverted(ISCRBoxObject csObject, List<SubSection> orderedSectionList)
+        private static bool CheckCrossSectionObjectCanBeConverted(ISCRBoxObject csObject, List<SubSection> orderedSectionList)
         {
             // Both subsection names are expected to appear in the ordered list; Find returns null
             // when a name is missing, and reading ParentSection would then throw.
@@ -664,11 +664,11 @@ namespace C1.Win.OblaRex
             List<Dictionary<string, StringBuilder>> linkedTableLists = new List<Dictionary<string, StringBuilder>>();
             for (int i = 0; i < crDatabase.TableLinks.Count; i++)
             {
-                ISCRTableLink table = crDatabase.TableLinks[i];
+                ISCRTableLink crTableLink = crDatabase.TableLinks[i];
                 // A link needs at least one field pair, with as many target fields as source
                 // fields, because GenerateLinkTable pairs them by index. Anything else stops the
                 // import with a warning.
-                if (table.TargetFieldNames.Count != table.SourceFieldNames.Count  || table.TargetFieldNames.Count <= 0)
+                if (crTableLink.TargetFieldNames.Count != crTableLink.SourceFieldNames.Count  || crTableLink.TargetFieldNames.Count <= 0)
                 {
                     _context.AddWarningWhenImportDataSource(null);
                     return;
@@ -676,16 +676,16 @@ namespace C1.Win.OblaRex
 
                 // Link fields are recorded per alias so they are selected later even when the
                 // report never uses them; the join condition needs them to exist in the query.
-                AddLinkFields(tableLinks, table.SourceTableAlias, table.SourceFieldNames);
-                AddLinkFields(tableLinks, table.TargetTableAlias, table.TargetFieldNames);
+                AddLinkFields(tableLinks, crTableLink.SourceTableAlias, crTableLink.SourceFieldNames);
+                AddLinkFields(tableLinks, crTableLink.TargetTableAlias, crTableLink.TargetFieldNames);
 
-                string srcTableName = crDatabase.Tables.FindTableByAlias(table.SourceTableAlias).Name;
+                string srcTableName = crDatabase.Tables.FindTableByAlias(crTableLink.SourceTableAlias).Name;
                 isTableNameSelectUsed[srcTableName] = true;
 
-                string destTableName = crDatabase.Tables.FindTableByAlias(table.TargetTableAlias).Name;
+                string destTableName = crDatabase.Tables.FindTableByAlias(crTableLink.TargetTableAlias).Name;
                 isTableNameSelectUsed[destTableName] = true;
 
-                StringBuilder leftTableBuiler = null, rightTableBuilder = null;
+                StringBuilder leftTableBuilder = null, rightTableBuilder = null;
                 int leftTableGroupIndex = -1, rightTableGroupIndex = -1;
 
                 // Scans every known chain and records the first one holding the source table and
@@ -694,7 +694,7 @@ namespace C1.Win.OblaRex
                 for (int j = 0; j < linkedTableLists.Count; j++)
                 {
                     Dictionary<string, StringBuilder> curTableList = linkedTableLists[j];
-                    if (leftTableGroupIndex == -1 && curTableList.TryGetValue(srcTableName, out leftTableBuiler))
+                    if (leftTableGroupIndex == -1 && curTableList.TryGetValue(srcTableName, out leftTableBuilder))
                     {
                         leftTableGroupIndex = j;
                     }
@@ -708,32 +708,32 @@ namespace C1.Win.OblaRex
                 // The source table is already in a chain and the target is new, so the target is
                 // joined onto the existing chain and registered in that chain's dictionary under
                 // the same builder.
-                if (leftTableBuiler != null && rightTableBuilder == null)
+                if (leftTableBuilder != null && rightTableBuilder == null)
                 {
                     // Add the right table to the existing linked table list which containes the left table.
-                    if (!GenerateLinkTable(leftTableBuiler, new StringBuilder($"[{EscapeIdentifier(destTableName)}]"), table, crDatabase))
+                    if (!GenerateLinkTable(leftTableBuilder, new StringBuilder($"[{EscapeIdentifier(destTableName)}]"), crTableLink, crDatabase))
                     {
                         return;
                     }
-                    linkedTableLists[leftTableGroupIndex].Add(destTableName, leftTableBuiler);
+                    linkedTableLists[leftTableGroupIndex].Add(destTableName, leftTableBuilder);
                 }
-                else if (leftTableBuiler == null && rightTableBuilder != null)
+                else if (leftTableBuilder == null && rightTableBuilder != null)
                 {
                     // Add the left table to the existing linked table list which containes the right table.
                     // The join is built in a new builder, then becomes the text of the list's shared builder.
                     StringBuilder joinBuilder = new StringBuilder($"[{EscapeIdentifier(srcTableName)}]");
-                    if (!GenerateLinkTable(joinBuilder, rightTableBuilder, table, crDatabase))
+                    if (!GenerateLinkTable(joinBuilder, rightTableBuilder, crTableLink, crDatabase))
                     {
                         return;
                     }
                     rightTableBuilder.Clear().Append(joinBuilder);
                     linkedTableLists[rightTableGroupIndex].Add(srcTableName, rightTableBuilder);
                 }
-                else if (leftTableBuiler == null)
+                else if (leftTableBuilder == null)
                 {
                     // Create a new linked table list.
                     StringBuilder tableBuilder = new StringBuilder($"[{EscapeIdentifier(srcTableName)}]");
-                    if (!GenerateLinkTable(tableBuilder, new StringBuilder($"[{EscapeIdentifier(destTableName)}]"), table, crDatabase))
+                    if (!GenerateLinkTable(tableBuilder, new StringBuilder($"[{EscapeIdentifier(destTableName)}]"), crTableLink, crDatabase))
                     {
                         return;
                     }
@@ -743,10 +743,10 @@ namespace C1.Win.OblaRex
                     var curTableList = new Dictionary<string, StringBuilder> { { srcTableName, tableBuilder }, { destTableName, tableBuilder } };
                     linkedTableLists.Add(curTableList);
                 }
-                else if (!ReferenceEquals(leftTableBuiler, rightTableBuilder))
+                else if (!ReferenceEquals(leftTableBuilder, rightTableBuilder))
                 {
                     // Merge two linked table lists.
-                    if (!GenerateLinkTable(leftTableBuiler, rightTableBuilder, table, crDatabase))
+                    if (!GenerateLinkTable(leftTableBuilder, rightTableBuilder, crTableLink, crDatabase))
                     {
                         return;
                     }
@@ -754,7 +754,7 @@ namespace C1.Win.OblaRex
                     // The right list's tables join the left list, under the left list's builder.
                     foreach (string tableName in linkedTableLists[rightTableGroupIndex].Keys)
                     {
-                        linkedTableLists[leftTableGroupIndex][tableName] = leftTableBuiler;
+                        linkedTableLists[leftTableGroupIndex][tableName] = leftTableBuilder;
                     }
 
                     // Removing by index relies on rightTableGroupIndex still being the position
@@ -950,12 +950,12 @@ namespace C1.Win.OblaRex
             for (int i = 0; i < crSortFields.Count; i++)
             {
                 var sortField = crSortFields[i];
-                var groupField = sortField.SortField;
+                var crSortField = sortField.SortField;
                 // Only database fields become SQL sort keys. Formula or other sorts are skipped,
                 // and when nothing qualifies the method returns an empty string.
-                if (groupField.Kind == CrFieldKindEnum.crFieldKindDBField)
+                if (crSortField.Kind == CrFieldKindEnum.crFieldKindDBField)
                 {
-                    string fieldName = GetOrderByFieldName(groupField);
+                    string fieldName = GetOrderByFieldName(crSortField);
                     sb.Append(sortField.Direction == CrSortDirectionEnum.crSortDirectionDescendingOrder ? $"{fieldName} desc, " : $"{fieldName}, ");
                 }
             }
@@ -984,12 +984,12 @@ namespace C1.Win.OblaRex
 
                 var fieldName = tableAndField[1];
 
-                string xTableName;
-                if (!_tableAlias.TryGetValue(tableName, out xTableName))
+                string realTableName;
+                if (!_tableAlias.TryGetValue(tableName, out realTableName))
                 {
-                    xTableName = tableName;
+                    realTableName = tableName;
                 }
-                return string.Format("[{0}].[{1}]", EscapeIdentifier(xTableName), EscapeIdentifier(fieldName));
+                return string.Format("[{0}].[{1}]", EscapeIdentifier(realTableName), EscapeIdentifier(fieldName));
             }
         }
 
