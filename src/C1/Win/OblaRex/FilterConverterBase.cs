@@ -27,17 +27,17 @@ namespace C1.Win.OblaRex
             if (filter.FilterItems.Count == 0)
                 return _context.FixFieldRef(filter.FreeEditingText);
 
-            var expressionBuilder = new System.Text.StringBuilder();
+            var expressionBuilder = new StringBuilder();
             // Runs before any item so the subreport variant can open its string chain. Operator
             // items and field-range items are then appended in source order, which keeps AND/OR
             // between conditions in place.
             BeforeConvert(expressionBuilder);
             foreach (ISCRFilterItem filterItem in filter.FilterItems)
             {
-                var operatorFitlerItem = filterItem as ISCROperatorFilterItem;
-                if (operatorFitlerItem != null)
+                var operatorFilterItem = filterItem as ISCROperatorFilterItem;
+                if (operatorFilterItem != null)
                 {
-                    GetOperatorFilterExpression(expressionBuilder, operatorFitlerItem);
+                    GetOperatorFilterExpression(expressionBuilder, operatorFilterItem);
                     continue;
                 } 
                 // Items that are neither operators nor field ranges add nothing to the result.
@@ -50,7 +50,7 @@ namespace C1.Win.OblaRex
 
         protected abstract void AppendFilterExpression(StringBuilder expressionBuilder, string filterExpression);
         protected abstract void BeforeConvert(StringBuilder expressionBuilder);
-        protected abstract void GetOperatorFilterExpression(StringBuilder expressionBuilder, ISCROperatorFilterItem operatorFitlerItem);
+        protected abstract void GetOperatorFilterExpression(StringBuilder expressionBuilder, ISCROperatorFilterItem operatorFilterItem);
         protected abstract string GetRangeFormatString(ISCRFieldRangeFilterItem filterItem);
         protected abstract string GetStringFieldRangeValueExpression(string rangeValueExpression);
         protected abstract string GetDateTimeFieldRangeValueExpression(string rangeValueExpression);
@@ -97,11 +97,11 @@ namespace C1.Win.OblaRex
             var rangeField = fieldRangeFilterItem.RangeField;
             var formatString = GetRangeFormatString(fieldRangeFilterItem);
             var fieldExpression = _context.GetExpression(rangeField.FormulaForm);
-            var fieldtype = rangeField.Type;
-            var isStringField = fieldtype == CrFieldValueTypeEnum.crFieldValueTypeStringField;
-            var isDateTimeField =  fieldtype == CrFieldValueTypeEnum.crFieldValueTypeDateField
-                                || fieldtype == CrFieldValueTypeEnum.crFieldValueTypeDateTimeField
-                                || fieldtype == CrFieldValueTypeEnum.crFieldValueTypeTimeField;
+            var fieldType = rangeField.Type;
+            var isStringField = fieldType == CrFieldValueTypeEnum.crFieldValueTypeStringField;
+            var isDateTimeField =  fieldType == CrFieldValueTypeEnum.crFieldValueTypeDateField
+                                || fieldType == CrFieldValueTypeEnum.crFieldValueTypeDateTimeField
+                                || fieldType == CrFieldValueTypeEnum.crFieldValueTypeTimeField;
 
 
             // When Values is null the list stays empty. A list-style operation then formats {1} as
@@ -166,12 +166,12 @@ namespace C1.Win.OblaRex
             expressionBuilder.Append("\"\"");
         }
 
-        protected override void GetOperatorFilterExpression(StringBuilder expressionBuilder, ISCROperatorFilterItem operatorFitlerItem)
+        protected override void GetOperatorFilterExpression(StringBuilder expressionBuilder, ISCROperatorFilterItem operatorFilterItem)
         {
             // For example, the operator AND becomes  & " AND "  so it is joined as literal text
             // between two conditions.
             expressionBuilder.Append(" & \" ");
-            expressionBuilder.Append(operatorFitlerItem.Operator);
+            expressionBuilder.Append(operatorFilterItem.Operator);
             expressionBuilder.Append(" \" ");
         }
 
@@ -300,9 +300,9 @@ namespace C1.Win.OblaRex
         {
         }
 
-        protected override void GetOperatorFilterExpression(StringBuilder expressionBuilder, ISCROperatorFilterItem operatorFitlerItem)
+        protected override void GetOperatorFilterExpression(StringBuilder expressionBuilder, ISCROperatorFilterItem operatorFilterItem)
         {
-            expressionBuilder.Append(' ').Append(operatorFitlerItem.Operator).Append(' ');
+            expressionBuilder.Append(' ').Append(operatorFilterItem.Operator).Append(' ');
         }
 
         protected override void AppendFilterExpression(StringBuilder expressionBuilder, string filterExpression)
