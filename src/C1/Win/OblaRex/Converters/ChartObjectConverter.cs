@@ -73,15 +73,15 @@ namespace C1.Win.OblaRex.Converters
             {
                 try
                 {
-                    PrintEngine.GraphDataInfo cri = new PrintEngine.GraphDataInfo();
+                    PrintEngine.GraphDataInfo graphDataInfo = new PrintEngine.GraphDataInfo();
                     // The native call needs the struct size filled in before the call, so it can
                     // check which layout of the struct it was given.
-                    cri.StructSize = (short)System.Runtime.InteropServices.Marshal.SizeOf(cri);
+                    graphDataInfo.StructSize = (short)System.Runtime.InteropServices.Marshal.SizeOf(graphDataInfo);
 
                     // If the call fails or throws, IsForEachRecord keeps its default and the chart
                     // is imported as a summarized chart.
-                    if (PrintEngine.GetGraphDataInfo(Context.PrintJob, (short)crChartObject.SectionCode, Utils.GetElementIndex(Context, crChartObject), ref cri))
-                        chartData.IsForEachRecord = cri.ForEachRecord != 0;
+                    if (PrintEngine.GetGraphDataInfo(Context.PrintJob, (short)crChartObject.SectionCode, Utils.GetElementIndex(Context, crChartObject), ref graphDataInfo))
+                        chartData.IsForEachRecord = graphDataInfo.ForEachRecord != 0;
                 }
                 catch { }
             }
@@ -1065,7 +1065,7 @@ namespace C1.Win.OblaRex.Converters
             foreach (var series in chartField.ChartGroups2D.Group0.ChartData.SeriesValues)
             {
                 series.SymbolStyle.Shape = GetChartSymbolShape(crChartStyle.MarkerShape);
-                series.SymbolStyle.Size = GetChartSymboSize(crChartStyle.MarkerSize);
+                series.SymbolStyle.Size = GetChartSymbolSize(crChartStyle.MarkerSize);
             }
         }
 
@@ -1076,7 +1076,7 @@ namespace C1.Win.OblaRex.Converters
             // The largest bubble is given as a percent of the chart's shorter side; for example a
             // medium marker of 180 on a 3600 by 2400 field gives 7.5. The smallest bubble is a
             // quarter of that.
-            group.Bubble.MaximumSize = (float)(GetChartSymboSize(crChartStyle.MarkerSize) * 100f / Math.Min(chartField.Width, chartField.Height));
+            group.Bubble.MaximumSize = (float)(GetChartSymbolSize(crChartStyle.MarkerSize) * 100f / Math.Min(chartField.Width, chartField.Height));
             group.Bubble.MinimumSize = group.Bubble.MaximumSize / 4;
             foreach (var series in group.ChartData.SeriesValues)
             {
@@ -1129,9 +1129,9 @@ namespace C1.Win.OblaRex.Converters
             return ChartCompass.East;//undefined 0
         }
 
-        private static ChartPieLegendLayout GetChartPieLegendLayout(CrLegendLayoutEnum crLegendlayout)
+        private static ChartPieLegendLayout GetChartPieLegendLayout(CrLegendLayoutEnum crLegendLayout)
         {
-            switch (crLegendlayout)
+            switch (crLegendLayout)
             {
                 case CrLegendLayoutEnum.crLegendLayoutPercentage:
                     return ChartPieLegendLayout.Percent;
@@ -1238,7 +1238,7 @@ namespace C1.Win.OblaRex.Converters
         /// </summary>
         /// <param name="crMarkerSize">The marker size.</param>
         /// <returns>Symbol Size</returns>
-        private static int GetChartSymboSize(CrMarkerSizeEnum crMarkerSize)
+        private static int GetChartSymbolSize(CrMarkerSizeEnum crMarkerSize)
         {
             switch (crMarkerSize)
             {

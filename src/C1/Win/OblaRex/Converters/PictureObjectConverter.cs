@@ -64,16 +64,16 @@ namespace C1.Win.OblaRex.Converters
             CrystalDecisions.ReportAppServer.ReportDefModel.ISCRPictureObject crObject = CrObject as CrystalDecisions.ReportAppServer.ReportDefModel.ISCRPictureObject;
             C1.Win.FlexReport.ImageField image = flexField as C1.Win.FlexReport.ImageField;
 
-            byte[] array = null;
+            byte[] pictureData = null;
 
             // The bytes held in the report definition are used first; the print engine is asked
             // only when there are none.
             if (crObject.PictureData != null)
             {
-                array = crObject.PictureData.ByteArray;
+                pictureData = crObject.PictureData.ByteArray;
             }
 
-            if (array == null)
+            if (pictureData == null)
             {
                 // A print job id of 0 or less means no print job is open, so there is no second
                 // source.
@@ -83,7 +83,7 @@ namespace C1.Win.OblaRex.Converters
                     // left without a picture.
                     try
                     {
-                        array = PrintEngine.GetPictureData(Context.PrintJob, 
+                        pictureData = PrintEngine.GetPictureData(Context.PrintJob, 
                             (short)crObject.SectionCode, 
                             Utils.GetElementIndex(Context, crObject));
                     }
@@ -93,13 +93,13 @@ namespace C1.Win.OblaRex.Converters
                 }
             }
 
-            if (array != null)
+            if (pictureData != null)
             {
                 // Bytes that System.Drawing cannot decode are ignored. The MemoryStream must stay
                 // open for as long as the Image is used, so it is not disposed here.
                 try
                 {
-                    System.Drawing.Image picture = System.Drawing.Image.FromStream(new System.IO.MemoryStream(array));
+                    System.Drawing.Image picture = System.Drawing.Image.FromStream(new System.IO.MemoryStream(pictureData));
                     image.Picture = picture;
                 }
                 catch

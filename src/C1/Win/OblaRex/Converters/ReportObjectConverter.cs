@@ -180,22 +180,22 @@ namespace C1.Win.OblaRex.Converters
             var rect = new C1.Win.Interop.Rect(flexField.Left, flexField.Top, flexField.Width, flexField.Height);
             rect.Offset(30, 30);
 
-            var shField = new ShapeField();
+            var shadowField = new ShapeField();
             // The "sh" suffix keeps the shadow name apart from the field name within the
             // subsection.
-            shField.Name = flexField.Name + "sh";
-            shField.Left = rect.Left;
-            shField.Top = rect.Top;
-            shField.Width = rect.Width;
-            shField.Height = rect.Height;
-            shField.ZOrder = flexField.ZOrder - 1;
+            shadowField.Name = flexField.Name + "sh";
+            shadowField.Left = rect.Left;
+            shadowField.Top = rect.Top;
+            shadowField.Width = rect.Width;
+            shadowField.Height = rect.Height;
+            shadowField.ZOrder = flexField.ZOrder - 1;
 
-            shField.Border.Color = borderColor;
-            shField.Border.Width = c_dropShadowBorderWidth;
-            shField.Border.Right.Style = C1.Win.C1Document.DashStyle.Solid;
-            shField.Border.Bottom.Style = C1.Win.C1Document.DashStyle.Solid;
+            shadowField.Border.Color = borderColor;
+            shadowField.Border.Width = c_dropShadowBorderWidth;
+            shadowField.Border.Right.Style = C1.Win.C1Document.DashStyle.Solid;
+            shadowField.Border.Bottom.Style = C1.Win.C1Document.DashStyle.Solid;
 
-            return shField;
+            return shadowField;
         }
     }
 
@@ -240,23 +240,23 @@ namespace C1.Win.OblaRex.Converters
 
         private void ImportReportObjectAsLegacyField(SubSection flexSubSection, FieldBase flexField)
         {
-            var flexFSFiled = flexField as Field;
+            var legacyField = flexField as Field;
             var crFieldObj = this.CrObject as CrystalDecisions.ReportAppServer.ReportDefModel.FieldObject;
 
-            flexFSFiled.Align = Utils.ConvertAlignmentEnum(crFieldObj.Format.HorizontalAlignment);
+            legacyField.Align = Utils.ConvertAlignmentEnum(crFieldObj.Format.HorizontalAlignment);
 
-            Utils.ConvertFont(crFieldObj.FontColor.Font, flexFSFiled.Font);
-            flexFSFiled.ForeColor = Utils.ConvertColorFromUint(crFieldObj.FontColor.Color);
+            Utils.ConvertFont(crFieldObj.FontColor.Font, legacyField.Font);
+            legacyField.ForeColor = Utils.ConvertColorFromUint(crFieldObj.FontColor.Color);
 
             // A legacy Field takes the bare expression with Calculated set, whereas a TextField
             // needs a leading "=" to be evaluated.
-            flexFSFiled.Text = this.Context.GetExpression(crFieldObj.DataSource);
-            flexFSFiled.Calculated = true;
-            flexFSFiled.Format = Utils.GetFormat(crFieldObj.FieldValueType, crFieldObj.FieldFormat);
+            legacyField.Text = this.Context.GetExpression(crFieldObj.DataSource);
+            legacyField.Calculated = true;
+            legacyField.Format = Utils.GetFormat(crFieldObj.FieldValueType, crFieldObj.FieldFormat);
 
             if (IsHideDuplicates(crFieldObj))
             {
-                flexFSFiled.HideDuplicates = true;
+                legacyField.HideDuplicates = true;
             }
 
             if (IsRunningSum(crFieldObj))
@@ -272,7 +272,7 @@ namespace C1.Win.OblaRex.Converters
                 // collection, and the field is then left as an ordinary calculated value.
                 if (fieldIndex >= 0)
                 {
-                    flexFSFiled.RunningSum = RunningSumEnum.Overall;
+                    legacyField.RunningSum = RunningSumEnum.Overall;
                 }
             }
 
@@ -282,13 +282,13 @@ namespace C1.Win.OblaRex.Converters
                 // Fields are grouped by their expression text, so every object that shows the same
                 // percent-of-sum expression ends up in one list. Repeated text appends to the list
                 // instead of adding a second key.
-                if (this.Context.PercentOfSumFields.TryGetValue(flexFSFiled.Text, out fields))
+                if (this.Context.PercentOfSumFields.TryGetValue(legacyField.Text, out fields))
                 {
-                    fields.Add(flexFSFiled);
+                    fields.Add(legacyField);
                 }
                 else
                 {
-                    this.Context.PercentOfSumFields.Add(flexFSFiled.Text, new List<Field>() { flexFSFiled });
+                    this.Context.PercentOfSumFields.Add(legacyField.Text, new List<Field>() { legacyField });
                 }
             }
         }
@@ -405,9 +405,9 @@ namespace C1.Win.OblaRex.Converters
 
             textCell.Text = "=" + this.Context.GetExpression(crParFieldElement.DataSource);
 
-            CrystalDecisions.ReportAppServer.DataDefModel.CrFieldValueTypeEnum fieldVT = this.Context.GetExpressionValueType(crParFieldElement.DataSource);
+            CrystalDecisions.ReportAppServer.DataDefModel.CrFieldValueTypeEnum fieldValueType = this.Context.GetExpressionValueType(crParFieldElement.DataSource);
 
-            textCell.Format = Utils.GetFormat(fieldVT, crParFieldElement.FieldFormat);
+            textCell.Format = Utils.GetFormat(fieldValueType, crParFieldElement.FieldFormat);
 
             return textCell;
         }
