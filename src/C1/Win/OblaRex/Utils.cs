@@ -702,8 +702,7 @@ namespace C1.Win.OblaRex
          string dateFmtStr = string.Empty;
 
          string monthPart = string.Empty, dayPart = string.Empty, yearPart = string.Empty;
-         var monthFormat = dateFmt.MonthFormat;
-         switch (monthFormat)
+         switch (dateFmt.MonthFormat)
          {
             case CrMonthFormatEnum.crMonthFormatNumericMonth:
                monthPart = "M";
@@ -720,8 +719,7 @@ namespace C1.Win.OblaRex
                break;
          }
 
-         CrDayFormatEnum dayFormat = dateFmt.DayFormat;
-         switch (dayFormat)
+         switch (dateFmt.DayFormat)
          {
             case CrDayFormatEnum.crDayFormatNumericDay:
                dayPart = "d";
@@ -731,8 +729,7 @@ namespace C1.Win.OblaRex
                break;
          }
 
-         CrYearFormatEnum yearFormat = dateFmt.YearFormat;
-         switch (yearFormat)
+         switch (dateFmt.YearFormat)
          {
             case CrYearFormatEnum.crYearFormatShortYear:
                yearPart = "yy";
@@ -744,10 +741,9 @@ namespace C1.Win.OblaRex
 
          dateFmtStr = string.Empty;
 
-         CrDateOrderEnum dateOrder = dateFmt.DateOrder;
          // For any other date order dateFmtStr stays empty, and only the day of week, if any, is
          // returned.
-         switch (dateOrder)
+         switch (dateFmt.DateOrder)
          {
             case CrDateOrderEnum.crDateOrderDayMonthYear:
                {
@@ -873,8 +869,7 @@ namespace C1.Win.OblaRex
             }
 
             string negativeFmt = string.Empty;
-            var fmt = crNumericFormat.NegativeFormat;
-            switch (fmt)
+            switch (crNumericFormat.NegativeFormat)
             {
                case CrNegativeTypeEnum.crNegativeTypeBracketed:
                   negativeFmt = string.Format("({0})", numberFmtStr);

@@ -42,8 +42,7 @@ namespace C1.Win.OblaRex.Converters
             CrystalDecisions.ReportAppServer.ReportDefModel.ISCRBlobFieldObject crBlob = CrObject as CrystalDecisions.ReportAppServer.ReportDefModel.ISCRBlobFieldObject;
             C1.Win.FlexReport.ImageField imageField = flexField as C1.Win.FlexReport.ImageField;
 
-            string dataExpression = Context.GetExpression(crBlob.DataSourceName);
-            imageField.Picture = dataExpression;            
+            imageField.Picture = Context.GetExpression(crBlob.DataSourceName);
         }
     }//end of class BlobObjectConverter
 

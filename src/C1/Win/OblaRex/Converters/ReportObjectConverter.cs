@@ -394,8 +394,7 @@ namespace C1.Win.OblaRex.Converters
         {
             // Line breaks and tabs are written as "=" expressions, which keeps the constants as
             // script values rather than literal text.
-            var textNewline = new ParagraphText() { Text = "=vbNewLine" };
-            return textNewline;
+            return new ParagraphText() { Text = "=vbNewLine" };
         }
 
         private ParagraphItem ImportParagraphFieldElement(CrystalDecisions.ReportAppServer.ReportDefModel.ISCRParagraphFieldElement crParFieldElement)

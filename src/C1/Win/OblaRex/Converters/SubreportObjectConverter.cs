@@ -149,11 +149,11 @@ namespace C1.Win.OblaRex.Converters
         /// </summary>
         private void ImportOnDemandSubReportObject(SubreportObject crSubreport, C1.Win.FlexReport.FieldBase flexField)
         {
-            // TextField
-            (flexField as C1.Win.FlexReport.TextField).Align = Utils.ConvertAlignmentEnum(crSubreport.Format.HorizontalAlignment);
-            (flexField as C1.Win.FlexReport.TextField).Text = crSubreport.SubreportName;
-            (flexField as C1.Win.FlexReport.TextField).ForeColor = Interop.C1Colors.Blue;
-            (flexField as C1.Win.FlexReport.TextField).Font.Underline = true;			
+            C1.Win.FlexReport.TextField textField = flexField as C1.Win.FlexReport.TextField;
+            textField.Align = Utils.ConvertAlignmentEnum(crSubreport.Format.HorizontalAlignment);
+            textField.Text = crSubreport.SubreportName;
+            textField.ForeColor = Interop.C1Colors.Blue;
+            textField.Font.Underline = true;
         }
 
 		/// <summary>

@@ -25,7 +25,7 @@ namespace C1.Win.OblaRex.Converters
 
             Console.WriteLine(CrObject.Kind);
 
-            (flexField as C1.Win.FlexReport.TextField).Align = Utils.ConvertAlignmentEnum(CrObject.Format.HorizontalAlignment);
+            text.Align = Utils.ConvertAlignmentEnum(CrObject.Format.HorizontalAlignment);
             text.Text = "Untranslated " + CrObject.Kind.ToString() + ": " + CrObject.Name;
             text.BackColor = Interop.C1Colors.FromRgb(173, 216, 230); //lightblue
             text.Border.Style = C1.Win.C1Document.DashStyle.Dash;
