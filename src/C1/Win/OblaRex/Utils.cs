@@ -86,10 +86,10 @@ namespace C1.Win.OblaRex
          // call.
          if (_isRASInstalledAndSupported.HasValue) return;
 
-         Assembly ClientDocAssembly = null;
-         Assembly ControllersAssembly = null;
-         Assembly DataDefModelAssembly = null;
-         Assembly ReportDefModelAssembly = null;
+         Assembly clientDocAssembly = null;
+         Assembly controllersAssembly = null;
+         Assembly dataDefModelAssembly = null;
+         Assembly reportDefModelAssembly = null;
 
          try
          {
@@ -100,17 +100,17 @@ namespace C1.Win.OblaRex
             {
                // Need to use try-catch as Assembly.Load throws a FileNotFoundException if it cannot
                // find the assembly in the GAC
-               ClientDocAssembly = Assembly.Load(RASClientDocName);
-               ControllersAssembly = Assembly.Load(RASControllersName);
-               DataDefModelAssembly = Assembly.Load(RASDataDefModelName);
-               ReportDefModelAssembly = Assembly.Load(RASReportDefModelName);
+               clientDocAssembly = Assembly.Load(RASClientDocName);
+               controllersAssembly = Assembly.Load(RASControllersName);
+               dataDefModelAssembly = Assembly.Load(RASDataDefModelName);
+               reportDefModelAssembly = Assembly.Load(RASReportDefModelName);
             }
             catch (System.IO.IOException)
             {
-               ClientDocAssembly = Assembly.Load(RASClientDocPartialName);
-               ControllersAssembly = Assembly.Load(RASControllersPartialName);
-               DataDefModelAssembly = Assembly.Load(RASDataDefModelPartialName);
-               ReportDefModelAssembly = Assembly.Load(RASReportDefModelPartialName);
+               clientDocAssembly = Assembly.Load(RASClientDocPartialName);
+               controllersAssembly = Assembly.Load(RASControllersPartialName);
+               dataDefModelAssembly = Assembly.Load(RASDataDefModelPartialName);
+               reportDefModelAssembly = Assembly.Load(RASReportDefModelPartialName);
             }
          }
          catch (Exception ex) when (ex is BadImageFormatException || ex is System.IO.IOException)
@@ -119,22 +119,22 @@ namespace C1.Win.OblaRex
          }
 
          // All four assemblies must load; an assembly that fails to load leaves the rest null.
-         bool _isRasAssemblyLoaded = (ClientDocAssembly != null) && (ControllersAssembly != null)
-            && (DataDefModelAssembly != null) && (ReportDefModelAssembly != null);
-         RASVersion = ClientDocAssembly != null ? ClientDocAssembly.GetName().Version : null;
-         // Throws when ClientDocAssembly is null or its location yields no version info;
+         bool isRasAssemblyLoaded = (clientDocAssembly != null) && (controllersAssembly != null)
+            && (dataDefModelAssembly != null) && (reportDefModelAssembly != null);
+         RASVersion = clientDocAssembly != null ? clientDocAssembly.GetName().Version : null;
+         // Throws when clientDocAssembly is null or its location yields no version info;
          // RASFileVersion then keeps its previous value.
          try
          {
-            RASFileVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(ClientDocAssembly.Location).FileVersion;
+            RASFileVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(clientDocAssembly.Location).FileVersion;
          }
          catch { }
 
          // Only the assembly version is compared against the minimum; MinSupportedRASFileVersion
          // is not checked here.
-         bool _isRasVersionOk = ClientDocAssembly != null && RASVersion >= MinSupportedRASVersion;
+         bool isRasVersionOk = clientDocAssembly != null && RASVersion >= MinSupportedRASVersion;
 
-         _isRASInstalledAndSupported = _isRasAssemblyLoaded && _isRasVersionOk;
+         _isRASInstalledAndSupported = isRasAssemblyLoaded && isRasVersionOk;
       }
 
       // static for Xtreme Sample Path
@@ -794,29 +794,29 @@ namespace C1.Win.OblaRex
          bool hasFirstPart = !string.IsNullOrEmpty(firstPart);
          bool hasSecondPart = !string.IsNullOrEmpty(secondPart);
          bool hasThirdPart = !string.IsNullOrEmpty(thirdPart);
-         StringBuilder datafmt = new StringBuilder();
+         StringBuilder dateFormat = new StringBuilder();
          if (hasFirstPart)
          {
-            datafmt.Append(firstPart);
+            dateFormat.Append(firstPart);
             if (hasSecondPart || hasThirdPart)
             {
-               datafmt.Append(firstSeparator);
+               dateFormat.Append(firstSeparator);
             }
          }
          if (hasSecondPart)
          {
-            datafmt.Append(secondPart);
+            dateFormat.Append(secondPart);
             if (hasThirdPart)
             {
-               datafmt.Append(secondSeparator);
+               dateFormat.Append(secondSeparator);
             }
          }
          if (hasThirdPart)
          {
-            datafmt.Append(thirdPart);
+            dateFormat.Append(thirdPart);
          }
 
-         return datafmt.ToString();
+         return dateFormat.ToString();
       }
 
       public static string GetDateTimeFormatString(ISCRDateTimeFieldFormat crDateTimeFormat, ISCRDateFieldFormat crDateFormat, ISCRTimeFieldFormat crTimeFormat)

@@ -985,7 +985,7 @@ namespace C1.Win.OblaRex.Converters
         private static void SetChartDataLabel(ISCRChartStyleInternal crChartStyle, ChartField chartField)
         {
             // A ChartDataPoint of 0 means no data labels, and the labels are left as they are.
-            if (crChartStyle.ChartDataPoint == 0)
+            if (crChartStyle.ChartDataPoint == CrChartDataPointEnum.crChartDataPointNone)
                 return;
 
             var needLabel = false;
